@@ -61,7 +61,8 @@ namespace System.Windows.Ria.Data
 
         internal T Attach(T entity)
         {
-            T held = this.entities.Find(candidate => candidate.GetIdentity().Equals(entity.GetIdentity()));
+            object identity = entity.GetIdentity();
+            T held = this.entities.Find(candidate => candidate.GetIdentity().Equals(identity));
             if (held != null)
             {
                 return held;

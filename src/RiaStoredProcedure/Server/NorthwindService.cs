@@ -43,6 +43,7 @@ namespace RiaStoredProcedure.Web
         private List<Product> Read(MySqlCommand command)
         {
             List<Product> products = new List<Product>();
+            using (command)
             using (MySqlConnection connection = new MySqlConnection(this.connectionString))
             {
                 connection.Open();
