@@ -51,7 +51,7 @@ namespace RiaStoredProcedure.Web
             }
             set
             {
-                if ((this._categoryID != value))
+                if (this._categoryID != value)
                 {
                     this.ValidateProperty("CategoryID", value);
                     this.RaiseDataMemberChanging("CategoryID");
@@ -70,7 +70,7 @@ namespace RiaStoredProcedure.Web
             }
             set
             {
-                if ((this._discontinued != value))
+                if (this._discontinued != value)
                 {
                     this.ValidateProperty("Discontinued", value);
                     this.RaiseDataMemberChanging("Discontinued");
@@ -90,7 +90,7 @@ namespace RiaStoredProcedure.Web
             }
             set
             {
-                if ((this._productName != value))
+                if (this._productName != value)
                 {
                     this.ValidateProperty("ProductName", value);
                     this.RaiseDataMemberChanging("ProductName");
@@ -110,7 +110,7 @@ namespace RiaStoredProcedure.Web
             }
             set
             {
-                if ((this._quantityPerUnit != value))
+                if (this._quantityPerUnit != value)
                 {
                     this.ValidateProperty("QuantityPerUnit", value);
                     this.RaiseDataMemberChanging("QuantityPerUnit");
@@ -129,7 +129,7 @@ namespace RiaStoredProcedure.Web
             }
             set
             {
-                if ((this._reorderLevel != value))
+                if (this._reorderLevel != value)
                 {
                     this.ValidateProperty("ReorderLevel", value);
                     this.RaiseDataMemberChanging("ReorderLevel");
@@ -148,7 +148,7 @@ namespace RiaStoredProcedure.Web
             }
             set
             {
-                if ((this._supplierID != value))
+                if (this._supplierID != value)
                 {
                     this.ValidateProperty("SupplierID", value);
                     this.RaiseDataMemberChanging("SupplierID");
@@ -167,7 +167,7 @@ namespace RiaStoredProcedure.Web
             }
             set
             {
-                if ((this._unitPrice != value))
+                if (this._unitPrice != value)
                 {
                     this.ValidateProperty("UnitPrice", value);
                     this.RaiseDataMemberChanging("UnitPrice");
@@ -186,7 +186,7 @@ namespace RiaStoredProcedure.Web
             }
             set
             {
-                if ((this._unitsInStock != value))
+                if (this._unitsInStock != value)
                 {
                     this.ValidateProperty("UnitsInStock", value);
                     this.RaiseDataMemberChanging("UnitsInStock");
@@ -205,7 +205,7 @@ namespace RiaStoredProcedure.Web
             }
             set
             {
-                if ((this._unitsOnOrder != value))
+                if (this._unitsOnOrder != value)
                 {
                     this.ValidateProperty("UnitsOnOrder", value);
                     this.RaiseDataMemberChanging("UnitsOnOrder");
